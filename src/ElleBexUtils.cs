@@ -1,0 +1,15 @@
+using UnityEngine;
+
+// The maker's store links: this game's page, to rate it, and the maker's other apps.
+public static class ElleBexUtils
+{
+    public static void rateUsLink()
+    {
+        Application.OpenURL("market://details?id=" + Application.identifier);
+    }
+
+    public static void moreAppsLink()
+    {
+        Application.OpenURL("market://search?q=pub:" + Application.companyName);
+    }
+}
