@@ -59,8 +59,8 @@ public class FidgetsUpgrade : MonoBehaviour
     {
         GP_AudioSource.PlayOneShot(buttonClick_Clip);
 
-        // Strictly less than: a player holding exactly the price cannot buy it.
-        if (fidgetsPrice[fNumber] < PlayerPrefs.GetInt("totalcoin"))
+        // A player holding at least the price can buy it.
+        if (fidgetsPrice[fNumber] <= PlayerPrefs.GetInt("totalcoin"))
         {
             // Remembered so that the confirm dialog knows which spinner to charge for.
             currentSpinner_Number = fNumber;

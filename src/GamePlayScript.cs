@@ -130,6 +130,15 @@ public class GamePlayScript : MonoBehaviour {
         }
     }
 
+    void OnMouseUp()
+    {
+        // A swipe is used up when the finger lifts, so the last swipe's drag still counts.
+        if (readyForSwape)
+        {
+            DecreaseSwipeNumber();
+        }
+    }
+
     void Initialization()
     {
         totalCoin_Text.text = PlayerPrefs.GetInt("totalcoin").ToString();
