@@ -107,6 +107,7 @@ public class GamePlayScript : MonoBehaviour {
         if (readyForSwape && leftSwipe>0)
         {
             distance = Input.mousePosition - lastMousePosition;
+            lastMousePosition = Input.mousePosition;
 
                 // Drag speed is scaled by frame time; force only grows while under 500, so one
                 // frame can push it a little past the cap.

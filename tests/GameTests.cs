@@ -141,7 +141,9 @@ public class GameTests : IDisposable
         Assert.Equal(0.6f, play.speedBar_Image.fillAmount, 0.001f);
         Assert.All(new[] { play.ThreeDView_Button, play.backGrounds_Button, play.upgrade_Button }, button => Assert.False(button.activeSelf));
         Run("wait 0.5");
-        Assert.InRange(play.force, 500, 800);
+        Assert.True(play.force < 300);
+        Run("move 600 0", "move 900 0");
+        Assert.InRange(play.force, 500, 600);
         Run("up");
         Assert.Equal("4", play.totalSwipeLeft_Text.text);
         Assert.True(play.fedgets.transform.localEulerAngles.z > 0);
