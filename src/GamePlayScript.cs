@@ -15,7 +15,7 @@ public class GamePlayScript : MonoBehaviour {
 
 
     /// <summary>
-    /// Swipes per game; the "5" shown in Initialization and set on restart must match.
+    /// Swipes per game; the 5 set on restart must match.
     /// </summary>
     private int totalSwipe = 5;
     public float spinFixedSpeed;
@@ -145,7 +145,7 @@ public class GamePlayScript : MonoBehaviour {
         totalCoin_Text.text = PlayerPrefs.GetInt("totalcoin").ToString();
         totalSpin_Text.text = PlayerPrefs.GetInt("totalspin").ToString();
         upgradeCoin_Text.text = PlayerPrefs.GetInt("totalcoin").ToString();
-        totalSwipeLeft_Text.text = "5";
+        totalSwipeLeft_Text.text = totalSwipe.ToString();
         currentSpin_Text.text = "0";
         leftSwipe = totalSwipe;
 
